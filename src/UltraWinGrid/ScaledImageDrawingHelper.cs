@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Infragistics.Win.UltraWinGrid;
 using System.Resources;
 using System.Windows.Forms;
-using Infragistics.Win.Printing;
 using System.Runtime.InteropServices;
 using System.Drawing.Printing;
 

@@ -8,8 +8,6 @@ using Infragistics.Shared;
 
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using Infragistics.Shared.Licensing;
-using Infragistics.Shared.Serialization;
 using Infragistics.Win.Layout;
 using System.Drawing.Design;
 using System.Diagnostics.CodeAnalysis;
