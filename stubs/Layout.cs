@@ -182,7 +182,8 @@ namespace Infragistics.Win.Layout
         }
 
         /// <summary>
-        /// The preferred column widths and row heights fitted to the container, then each item's dimensions.
+        /// The preferred column widths and row heights fitted to the container, then each item's dimensions: its rect
+        /// inside its insets within the columns and rows it spans.
         /// </summary>
         public GridBagLayoutItemDimensionsCollection GetLayoutItemDimensions(LayoutContainerCalcSize containerSize, object containerContext)
         {
@@ -192,9 +193,11 @@ namespace Infragistics.Win.Layout
             foreach (ILayoutItem item in this.LayoutItems)
             {
                 IGridBagConstraint c = this.LayoutItems.GetConstraint(item);
+                Insets insets = c.Insets;
                 Rectangle bounds = new Rectangle(
-                    GridBagLayoutManager.Sum(widths, 0, c.OriginX), GridBagLayoutManager.Sum(heights, 0, c.OriginY),
-                    GridBagLayoutManager.Sum(widths, c.OriginX, c.SpanX), GridBagLayoutManager.Sum(heights, c.OriginY, c.SpanY));
+                    GridBagLayoutManager.Sum(widths, 0, c.OriginX) + insets.Left, GridBagLayoutManager.Sum(heights, 0, c.OriginY) + insets.Top,
+                    GridBagLayoutManager.Sum(widths, c.OriginX, c.SpanX) - insets.Left - insets.Right,
+                    GridBagLayoutManager.Sum(heights, c.OriginY, c.SpanY) - insets.Top - insets.Bottom);
                 dims.Add(item, new GridBagLayoutItemDimensions(c.OriginX, c.OriginY, c.SpanX, c.SpanY, bounds));
             }
             return dims;
@@ -289,7 +292,7 @@ namespace Infragistics.Win.Layout
     #region GridBagLayoutItemDimensions, GridBagLayoutItemDimensionsCollection, LayoutContainerCalcSize
 
     /// <summary>
-    /// Where an item was laid out: its logical columns and rows and the bounds they cover, insets included.
+    /// Where an item was laid out: its logical columns and rows, and its rect there inside its insets.
     /// </summary>
     public class GridBagLayoutItemDimensions
     {
@@ -310,7 +313,7 @@ namespace Infragistics.Win.Layout
         public int SpanX { get; private set; }
         /// <summary>The number of logical rows.</summary>
         public int SpanY { get; private set; }
-        /// <summary>The columns and rows spanned, insets included.</summary>
+        /// <summary>The item's rect: the columns and rows spanned, less its insets.</summary>
         public Rectangle Bounds { get; private set; }
     }
 

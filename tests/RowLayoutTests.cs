@@ -73,5 +73,108 @@ namespace Infragistics.Win.UltraWinGrid.Tests
 
             Assert.Equal(new[] { 50, 120, 10, 0 }, new[] { minWidth, maxWidth, minHeight, maxHeight });
         }
+
+        [Fact]
+        public void BeforeEventCancelsOrSetsTheNewSize()
+        {
+            bool cancel = true;
+            this.grid.BeforeRowLayoutItemResized += (s, e) =>
+            {
+                e.Cancel = cancel;
+                e.NewSize = new Size(100, 20);
+            };
+            this.band.ResizeLayoutItem(this.a, Size.Empty, new Point(-20, 0));
+            Assert.Equal(new Size(80, 20), this.a.RowLayoutColumnInfo.PreferredCellSize);
+
+            cancel = false;
+            this.band.ResizeLayoutItem(this.a, Size.Empty, new Point(-20, 0));
+            Assert.Equal(new Size(100, 20), this.a.RowLayoutColumnInfo.PreferredCellSize);
+        }
+
+        [Fact]
+        public void ZeroDeltaOrAnItemTheLayoutDoesNotHoldChangesNothing()
+        {
+            int events = 0;
+            this.grid.BeforeRowLayoutItemResized += (s, e) => events++;
+            UltraGridColumn other = new UltraGridBand("Band 1", this.grid.DisplayLayout).Columns.Add("A");
+
+            this.band.ResizeLayoutItem(this.a, Size.Empty, Point.Empty);
+            this.band.ResizeLayoutItem(other, Size.Empty, new Point(10, 10));
+
+            Assert.Equal(0, events);
+            Assert.Equal(new Size(80, 20), this.a.RowLayoutColumnInfo.PreferredCellSize);
+        }
+
+        [Fact]
+        public void ElementsChooseTheRowHeaderOrSummaryLayout()
+        {
+            ControlUIElementBase root = new ControlUIElementBase(this.grid);
+            this.band.ResizeLayoutItem(new BandHeadersUIElement(root, this.band), this.a.Header, Size.Empty, new Point(10, 0));
+            Assert.Equal(new Size(90, 20), this.a.RowLayoutColumnInfo.PreferredLabelSize);
+            Assert.Equal(new Size(80, 20), this.a.RowLayoutColumnInfo.PreferredCellSize);
+
+            this.band.ResizeLayoutItem(new SummaryFooterUIElement(root, new SummaryDisplayAreaContext()), this.b, Size.Empty, new Point(15, 0));
+            Assert.Equal(new Size(75, 40), this.b.RowLayoutColumnInfo.PreferredCellSize);
+
+            // A free row's own cell: only that row's height changes, and its height is measured again.
+            this.band.RowSizing = RowSizing.Free;
+            UltraGridRow row = new UltraGridRow(this.band, null), other = new UltraGridRow(this.band, null);
+            Assert.Equal(60, row.Height);
+            ILayoutItem cell = row.RowAutoSizeLayoutManagerHolder.LayoutManager.LayoutItems[0];
+            this.band.ResizeLayoutItem(this.CellElementOf(row), cell, Size.Empty, new Point(0, 10));
+            Assert.Equal(30, ((RowAutoSizeLayoutManagerHolder.CellLayoutItem)cell).PreferredSizeOverride.Height);
+            Assert.Equal(new Size(80, 20), this.a.RowLayoutColumnInfo.PreferredCellSize);
+            Assert.Equal(70, row.Height);
+            Assert.Equal(60, other.Height);
+        }
+
+        [Fact]
+        public void RowsSetByHandGrowUnlessFixedAndSynchronizedRowsShareOneHeight()
+        {
+            foreach (RowSizing rowSizing in new[] { RowSizing.Free, RowSizing.Fixed })
+            {
+                this.band.RowSizing = rowSizing;
+                UltraGridRow row = new UltraGridRow(this.band, null);
+                row.Height = 100;
+                ILayoutItem item = rowSizing == RowSizing.Free ? row.RowAutoSizeLayoutManagerHolder.LayoutManager.LayoutItems[0] : this.a;
+                this.band.ResizeLayoutItem(this.CellElementOf(row), item, Size.Empty, new Point(0, 10));
+                Assert.Equal(rowSizing == RowSizing.Free ? 110 : 100, row.Height);
+            }
+
+            this.band.RowSizing = RowSizing.Sychronized;
+            UltraGridRow first = new UltraGridRow(this.band, null), second = new UltraGridRow(this.band, null);
+            this.band.ResizeRow(first, 50, false);
+            this.band.ResizeLayoutItem(this.CellElementOf(first), this.c, Size.Empty, new Point(0, 10));
+            Assert.Equal(new[] { 50, 50 }, new[] { first.Height, second.Height });
+            Assert.Equal(30, this.c.RowLayoutColumnInfo.PreferredCellSize.Height);
+        }
+
+        [Fact]
+        public void AutoFitBringsTheItemToItsTargetWhileTheColumnsFillTheContainer()
+        {
+            this.grid.DisplayLayout.AutoFitAllColumns = true;
+            Size container = new Size(300, 60);
+            this.band.VerifyRowLayoutCache();
+            int width = this.band.gridBagRowLayoutManager.GetLayoutItemDimensions(new LayoutContainerCalcSize(container), null)[this.a].Bounds.Width;
+
+            this.band.ResizeLayoutItem(this.a, container, new Point(30, 0));
+
+            GridBagLayoutItemDimensionsCollection dims = this.band.gridBagRowLayoutManager.GetLayoutItemDimensions(new LayoutContainerCalcSize(container), null);
+            Assert.InRange(dims[this.a].Bounds.Width, width + 29, width + 31);
+            Assert.Equal(300 - 10, dims[this.d].Bounds.Width); // D spans both columns, less its insets
+        }
+
+        [Fact]
+        public void CardLabelResizeChangesTheLabelWidth()
+        {
+            this.band.CardView = true;
+            this.band.CardSettings.LabelWidth = 100;
+            this.band.ResizeLayoutItem(this.a.Header, Size.Empty, new Point(20, 0));
+            Assert.Equal(120, this.band.CardSettings.LabelWidth);
+
+            this.band.CardSettings.AllowLabelSizing = false;
+            this.band.ResizeLayoutItem(this.a.Header, Size.Empty, new Point(20, 0));
+            Assert.Equal(120, this.band.CardSettings.LabelWidth);
+        }
     }
 }

@@ -218,7 +218,7 @@ namespace Infragistics.Win.UltraWinGrid
 							break;
 						case HAlign.Right:
 							imageRect.X = workRect.Right - imageRect.Width;
-							workRect.Width = imageRect.Right - workRect.Left;
+							workRect.Width = imageRect.Left - workRect.Left;
 							break;
 						default:
 							imageRect.X += ( workRect.Width - imageRect.Width ) / 2;
