@@ -194,7 +194,7 @@ namespace Infragistics.Win
             int plusLeft = extraWidth / 2 + extraWidth % 2;
             int plusTop = extraHeight / 2 + extraHeight % 2;
 
-            Point plusCenter = new Point(plusLeft + plusRadY, plusTop + plusRadX);
+            Point plusCenter = new Point(plusLeft + plusRadX, plusTop + plusRadY);
             int plusRight = plusLeft + plusWidth - 1;
             int plusBottom = plusTop + plusHeight - 1;
 
