@@ -5,6 +5,9 @@ using Infragistics.Win.Layout;
 using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
+// The tests make controls, which Mono's Windows Forms wants made on one thread at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Infragistics.Win.UltraWinGrid.Tests
 {
     public class RowLayoutTests
