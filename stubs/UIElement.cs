@@ -401,17 +401,13 @@ namespace Infragistics.Win
             Control control = this.Control;
             using (StringFormat format = new StringFormat())
             {
-                format.Alignment = DependentTextUIElement.GetAlignment((int)appData.TextHAlign);
-                format.LineAlignment = DependentTextUIElement.GetAlignment((int)appData.TextVAlign);
+                format.Alignment = appData.TextHAlign == HAlign.Center ? StringAlignment.Center
+                    : appData.TextHAlign == HAlign.Right ? StringAlignment.Far : StringAlignment.Near;
+                format.LineAlignment = appData.TextVAlign == VAlign.Middle ? StringAlignment.Center
+                    : appData.TextVAlign == VAlign.Bottom ? StringAlignment.Far : StringAlignment.Near;
                 DrawUtility.DrawString(drawParams.Graphics, this.provider.GetText(), control != null ? control.Font : Control.DefaultFont,
                     appData.ForeColor.IsEmpty ? SystemColors.ControlText : appData.ForeColor, this.Rect, format, GdiDrawStringFlags.SingleLine);
             }
-        }
-
-        // HAlign and VAlign share their order: Default, Left/Top, Center/Middle, Right/Bottom.
-        private static StringAlignment GetAlignment(int align)
-        {
-            return align == 2 ? StringAlignment.Center : align == 3 ? StringAlignment.Far : StringAlignment.Near;
         }
     }
 

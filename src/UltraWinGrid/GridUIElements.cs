@@ -218,6 +218,9 @@ namespace Infragistics.Win.UltraWinGrid
         }
     }
 
+    /// <summary>
+    /// Helpers of the grid's elements.
+    /// </summary>
     internal static class GridUtils
     {
         // True when the mouse is over the group-by row element that the element is, or is in.

@@ -17,6 +17,9 @@ namespace Infragistics.Win
                 points[i].Offset(offset);
         }
 
+        /// <summary>
+        /// The angle in radians.
+        /// </summary>
         internal static double RadiansFromDegrees(double degrees)
         {
             return degrees * Math.PI / 180;
