@@ -83,7 +83,7 @@ namespace Example
                     }
                     top += size + 10;
                 }
-                g.DrawImage(ScaledImageDrawingHelper.DrawExplorerBarExpandionIndicator(grid), 4 + glyphs.Length * 30, 34);
+                g.DrawImage(ScaledImageDrawingHelper.DrawExplorerBarExpansionIndicator(grid), 4 + glyphs.Length * 30, 34);
                 g.DrawImage(ScaledImageDrawingHelper.DrawDataErrorImage(grid), 4 + glyphs.Length * 30, 60);
             }
             picture.Save("example.png");

@@ -93,7 +93,7 @@ namespace Infragistics.Win.UltraWinGrid.Tests
 
             using (UltraGrid grid = new UltraGrid())
             {
-                Bitmap arrows = (Bitmap)ScaledImageDrawingHelper.DrawExplorerBarExpandionIndicator(grid);
+                Bitmap arrows = (Bitmap)ScaledImageDrawingHelper.DrawExplorerBarExpansionIndicator(grid);
                 Assert.Equal(DpiUtilities.ConvertToScaledDpi(grid, new Size(7, 10)), arrows.Size);
                 Assert.Equal(Color.Black.ToArgb(), arrows.GetPixel(arrows.Width / 2, arrows.Height / 2 - 1).ToArgb());
                 Assert.Equal(Color.FromArgb(192, 192, 192).ToArgb(), arrows.GetPixel(0, 0).ToArgb());

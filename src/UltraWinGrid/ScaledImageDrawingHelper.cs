@@ -34,7 +34,7 @@ namespace Infragistics.Win
         /// Creates an indicator image for explorerbar expand/collapse
         /// </summary>
         /// <returns></returns>
-        public static Image DrawExplorerBarExpandionIndicator(Control control)
+        public static Image DrawExplorerBarExpansionIndicator(Control control)
         {
             Size arrowSize = DpiUtilities.ConvertToScaledDpi(control, ScaledImageDrawingHelper.DEFAULT_UNSCALED_EXPLORERBAR_EXPANSION_INDICATOR_ARROWSIZE);
             Size imageSize = DpiUtilities.ConvertToScaledDpi(control, ScaledImageDrawingHelper.DEFAULT_UNSCALED_EXPLORERBAR_EXPANSION_INDICATOR_IMAGESIZE);
@@ -309,21 +309,21 @@ namespace Infragistics.Win
             int maxY = height - 1; // Allows for drawing on min and max coordinates.
 
             // Arrow Head
-            float citateScaleWidth = 1f / 12;  // NVIEWS
-            int citateWidth = (int)Math.Round(citateScaleWidth * width);
-            citateWidth = Math.Max(citateWidth, 1);
+            float citationScaleWidth = 1f / 12;  // NVIEWS
+            int citationWidth = (int)Math.Round(citationScaleWidth * width);
+            citationWidth = Math.Max(citationWidth, 1);
 
-            float citateScaleHeight = 1f / 12; // NVIEWS
-            int citateHeight = (int)Math.Round(citateScaleHeight * height);
-            citateHeight = Math.Max(citateHeight, 1);
+            float citationScaleHeight = 1f / 12; // NVIEWS
+            int citationHeight = (int)Math.Round(citationScaleHeight * height);
+            citationHeight = Math.Max(citationHeight, 1);
 
-            Point citatePoint1 = new Point(0, citateHeight);
+            Point citationPoint1 = new Point(0, citationHeight);
 
             // Body
             float arrowScaleWidth = 7f / 8;  // NVIEWS
             int arrowWidth = (int)Math.Round(arrowScaleWidth * width);
             arrowWidth = Math.Min((width - 3), arrowWidth); // Don't scale too large if the width is less then widthy by scale
-            Point arrowBodyPoint1 = new Point(arrowWidth, citateHeight);
+            Point arrowBodyPoint1 = new Point(arrowWidth, citationHeight);
 
             float arrowTipScaleX = 1f / 2;  // NVIEWS
             float arrowTipScaleY = 1f / 4;  // NVIEWS
@@ -332,15 +332,15 @@ namespace Infragistics.Win
             Point arrowTipPoint = new Point(arrowTipX, arrowTipY);
 
             int arrowLowerRightX = maxX;
-            int arrowLowerRightY = arrowBodyPoint1.Y + citateHeight;
-            Point arrowLowerRigthPoint = new Point(arrowLowerRightX, arrowLowerRightY);
+            int arrowLowerRightY = arrowBodyPoint1.Y + citationHeight;
+            Point arrowLowerRightPoint = new Point(arrowLowerRightX, arrowLowerRightY);
             
             int arrowIntersectionX = (arrowLowerRightX - arrowBodyPoint1.X);
             int arrowLowerLeftX = arrowTipPoint.X + (arrowIntersectionX);
-            int arrowLowerLeftY = arrowTipPoint.Y + citateHeight;
+            int arrowLowerLeftY = arrowTipPoint.Y + citationHeight;
             Point arrowLowerLeftPoint = new Point(arrowLowerLeftX, arrowLowerLeftY);
 
-            PointF averageArrowStart = new PointF((arrowBodyPoint1.X + arrowLowerRigthPoint.X) / 2, (arrowBodyPoint1.Y + arrowLowerRigthPoint.Y) / 2);
+            PointF averageArrowStart = new PointF((arrowBodyPoint1.X + arrowLowerRightPoint.X) / 2, (arrowBodyPoint1.Y + arrowLowerRightPoint.Y) / 2);
             PointF averageArrowEnd = new PointF((arrowTipPoint.X + arrowLowerLeftPoint.X) / 2, (arrowTipPoint.Y + arrowLowerLeftPoint.Y) / 2);
             int arrowLowerY = maxY;
             int arrowLowerX = (int)Math.Round(ScaledDrawingUtils.CalculateLineXFromY(averageArrowStart, averageArrowEnd, arrowLowerY));
@@ -348,19 +348,18 @@ namespace Infragistics.Win
 
             Point[] points = new Point[] 
                 {
-                    arrowTipPoint, arrowBodyPoint1, arrowLowerRigthPoint, arrowLowerLeftPoint, arrowLowerPoint 
+                    arrowTipPoint, arrowBodyPoint1, arrowLowerRightPoint, arrowLowerLeftPoint, arrowLowerPoint 
                 };
 
             float percentScaleOfLine = .1f; // NVIEWS
             Point tickMarkPoint1 = Point.Ceiling(ScaledDrawingUtils.CalculatePointOnLine(arrowBodyPoint1, arrowTipPoint, percentScaleOfLine));
-            Point tickMarkPoint2 = Point.Ceiling(ScaledDrawingUtils.CalculatePointOnLine(arrowLowerRigthPoint, arrowLowerLeftPoint, percentScaleOfLine));
+            Point tickMarkPoint2 = Point.Ceiling(ScaledDrawingUtils.CalculatePointOnLine(arrowLowerRightPoint, arrowLowerLeftPoint, percentScaleOfLine));
 
             Pen pen = Pens.Red;
             g.DrawPolygon(pen, points);
             g.DrawLine(pen, tickMarkPoint1, tickMarkPoint2);
 
             // Draw the citation.
-            int citationWidth = citateWidth;
             int citationDiff = citationWidth + 2;
             for (int i = 1; i < 3; ++i)
             {

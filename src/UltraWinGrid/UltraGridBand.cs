@@ -350,7 +350,7 @@ namespace Infragistics.Win.UltraWinGrid
 				{
 					if ( RowSizing.Sychronized != row.Band.RowSizingResolved && RowSizing.Fixed != row.Band.RowSizingResolved )
 					{
-						RowAutoSizeLayoutManagerHolder ractSizeLMH = row.RowAutoSizeLayoutManagerHolder;
+						RowAutoSizeLayoutManagerHolder rowAutoSizeLMH = row.RowAutoSizeLayoutManagerHolder;
 					}
 					lm = row.LayoutManager;
 				}
