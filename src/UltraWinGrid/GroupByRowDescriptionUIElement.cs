@@ -202,7 +202,7 @@ namespace Infragistics.Win.UltraWinGrid
 					imageRect = new Rectangle(workRect.Location, imageSize);
 					if (imageRect.Height > workRect.Height)
 					{
-						double aspectRatio = (double)workRect.Height / (double)imageRect.Height;
+						double aspectRatio = (double)workRect.Height / imageRect.Height;
 						imageRect.Height = workRect.Height;
 						imageRect.Width = (int)(imageRect.Width * aspectRatio);
 					}
@@ -228,7 +228,7 @@ namespace Infragistics.Win.UltraWinGrid
 					switch ( appData.ImageVAlign )
 					{
 						case VAlign.Bottom:
-							imageRect.Y = (int)(workRect.Bottom - imageRect.Height );
+							imageRect.Y = workRect.Bottom - imageRect.Height;
 							break;
 
 						case VAlign.Default:
@@ -288,10 +288,7 @@ namespace Infragistics.Win.UltraWinGrid
 			//
 			this.ChildElements.Add(textElem);
 
-            // clone the work rect before setting the rect
-            Rectangle rect = workRect;
-            
-            textElem.Rect      = rect;
+            textElem.Rect = workRect;
 
 
 				// get rid of any unused child elements and empty the old children

@@ -138,8 +138,7 @@ namespace Infragistics.Win.UltraWinGrid
 			this.GetLayoutResizeItems(elem, ref resizeItem, containerSize, out gbLM, out preferredLayoutSize, out preferredItemDims, out actualItemDims, false );
 			if ( gbLM == null ||	preferredItemDims == null || actualItemDims == null || resizeItem == null || !actualItemDims.Exists( resizeItem ) )
 				return;
-			Infragistics.Win.Layout.GridBagLayoutItemDimensionsCollection itemDims = actualItemDims;
-			Infragistics.Win.Layout.GridBagLayoutItemDimensions rsDim = itemDims[ resizeItem ];
+			Infragistics.Win.Layout.GridBagLayoutItemDimensions rsDim = actualItemDims[ resizeItem ];
 			int ox = rsDim.OriginX;
 			int sx = rsDim.SpanX;
 			int oy = rsDim.OriginY;
@@ -156,7 +155,7 @@ namespace Infragistics.Win.UltraWinGrid
 			for( int i=0; i<gbLM.LayoutItems.Count; i++ )
 			{
 				Infragistics.Win.Layout.ILayoutItem item = gbLM.LayoutItems[i];
-				Infragistics.Win.Layout.GridBagLayoutItemDimensions itemDim = itemDims.Exists( item ) ? itemDims[item] : null;
+				Infragistics.Win.Layout.GridBagLayoutItemDimensions itemDim = actualItemDims.Exists( item ) ? actualItemDims[item] : null;
 				if ( itemDim != null)
 				{
 					int dimOx = itemDim.OriginX;
@@ -453,8 +452,7 @@ namespace Infragistics.Win.UltraWinGrid
 			
 			if ( gbLM == null || preferredItemDims == null || actualItemDims == null || resizeItem == null || !actualItemDims.Exists( resizeItem ) )
 				return;
-			Infragistics.Win.Layout.GridBagLayoutItemDimensionsCollection itemDims = actualItemDims;
-			Infragistics.Win.Layout.GridBagLayoutItemDimensions rsDim = itemDims[ resizeItem ];
+			Infragistics.Win.Layout.GridBagLayoutItemDimensions rsDim = actualItemDims[ resizeItem ];
 			int ox = rsDim.OriginX;
 			int sx = rsDim.SpanX;
 			int oy = rsDim.OriginY;
@@ -492,13 +490,11 @@ namespace Infragistics.Win.UltraWinGrid
 
 				this.dontVerifyRowLayoutCache = true;
 
-				System.Drawing.Size itemTargSize = itemTargetSize;
-
 				bool autoFit = layout.AutoFitAllColumns;
 
 				int loop = modifyWidthDimension && autoFit ? 20 : 1;	
-				int deltaWidth = modifyWidthDimension ? itemTargSize.Width - rsDim.Bounds.Width : 0;
-				int deltaHeight = modifyHeightDimension ? itemTargSize.Height - rsDim.Bounds.Height : 0;
+				int deltaWidth = modifyWidthDimension ? itemTargetSize.Width - rsDim.Bounds.Width : 0;
+				int deltaHeight = modifyHeightDimension ? itemTargetSize.Height - rsDim.Bounds.Height : 0;
 				for( int iLoop = 0; iLoop < loop; iLoop++ )
 				{
 					Infragistics.Win.Layout.GridBagLayoutItemDimensionsCollection preferredDims = actualItemDims;
@@ -515,7 +511,7 @@ namespace Infragistics.Win.UltraWinGrid
 								out preferredItemDims, out actualItemDims, true );
 						}
 						rsDim = actualItemDims[ resizeItem ];
-						if ( itemTargSize.Width == rsDim.Bounds.Width ) break;			// resized properly, exit loop
+						if ( itemTargetSize.Width == rsDim.Bounds.Width ) break;			// resized properly, exit loop
 						if ( 1+iLoop == loop ) break;									// last loop, resizing failed
 
 						// Let's subtract the deltas of prev and current
@@ -524,11 +520,11 @@ namespace Infragistics.Win.UltraWinGrid
 						// by double (should help in case anchor/minsizes/min-
 						// column width reach max)
 						//
-						int deltaWidth2 = itemTargSize.Width - rsDim.Bounds.Width;
+						int deltaWidth2 = itemTargetSize.Width - rsDim.Bounds.Width;
 						if ( deltaWidth2 == deltaWidth )
 							deltaWidth2 = deltaWidth * 2;
 						deltaWidth = modifyWidthDimension ? deltaWidth2 : 0;
-						deltaHeight = modifyHeightDimension ? itemTargSize.Height - rsDim.Bounds.Height : 0;
+						deltaHeight = modifyHeightDimension ? itemTargetSize.Height - rsDim.Bounds.Height : 0;
 					}
 					for( int i=0; i<gbLM.LayoutItems.Count; i++ )
 					{
@@ -544,8 +540,8 @@ namespace Infragistics.Win.UltraWinGrid
 							float scaleHeight = 1;
 							int currWidth = preferredItemDims[ item ].Bounds.Width, currHeight = preferredItemDims[ item ].Bounds.Height;
 							int compWidth = itemDim.Bounds.Width, compHeight = itemDim.Bounds.Height;
-							if ( currWidth != compWidth ) scaleWidth = (float)currWidth/(float)compWidth;
-							if ( currHeight != compHeight ) scaleHeight = (float)currHeight/(float)compHeight;
+							if ( currWidth != compWidth ) scaleWidth = (float)currWidth/compWidth;
+							if ( currHeight != compHeight ) scaleHeight = (float)currHeight/compHeight;
 							bool modWidth = deltaWidth != 0 && dimOx + dimSx == ox + sx;
 							bool modHeight = deltaHeight != 0 && dimOy + dimSy == oy + sy;
 							if ( modWidth || modHeight )
