@@ -9,7 +9,8 @@ using Infragistics.Win.UltraWinGrid;
 namespace Example
 {
     /// <summary>
-    /// Runs each job of the grid on data it makes, prints what came back and writes what it drew to example.png.
+    /// Runs the grid on data it makes: resizes a row layout item, draws a group-by row and the glyphs, saves a band
+    /// and reads it back. Prints what came back and writes what it drew to example.png.
     /// </summary>
     internal static class Program
     {
@@ -23,7 +24,7 @@ namespace Example
             UltraGridColumn city = Program.AddColumn(band, "City", 0, 1, 1, new Size(80, 20));
             Program.AddColumn(band, "Total", 1, 1, 1, new Size(80, 20));
 
-            // 1 and 2: resize a column's cell by a drag delta, and the range it may be resized to.
+            // Resize a column's cell by a drag delta, and the range it may be resized to.
             Console.WriteLine("City before: {0}, row layout {1}", city.RowLayoutColumnInfo.PreferredCellSize, band.PreferredRowLayoutSize);
             band.ResizeLayoutItem(city, Size.Empty, new Point(25, 10));
             Console.WriteLine("City after:  {0}, row layout {1}", city.RowLayoutColumnInfo.PreferredCellSize, band.PreferredRowLayoutSize);
@@ -32,7 +33,7 @@ namespace Example
             band.GetLayoutItemResizeRange(city, Size.Empty, ref minWidth, ref maxWidth, ref minHeight, ref maxHeight);
             Console.WriteLine("City range: width {0} to {1}, height {2} to {3} (0: no limit)", minWidth, maxWidth, minHeight, maxHeight);
 
-            // 3: a group-by row over a few rows, with an image from the grid's image list.
+            // A group-by row over a few rows, with an image from the grid's image list.
             Bitmap picture = new Bitmap(320, 110);
             Bitmap image = new Bitmap(16, 16);
             using (Graphics g = Graphics.FromImage(image))
@@ -55,7 +56,7 @@ namespace Example
                 foreach (UIElement child in rowElem.ChildElements[0].ChildElements)
                     Console.WriteLine("{0}: {1}", child.GetType().Name, child.Rect);
 
-                // 4: the glyphs, at two sizes.
+                // The glyphs, at two sizes.
                 Glyph[] glyphs =
                 {
                     (ref UIElementDrawParams p, Rectangle r, Color c) => ScaledImageDrawingHelper.DrawSortIndicator(ref p, true, r, c),
@@ -89,7 +90,7 @@ namespace Example
             picture.Save("example.png");
             Console.WriteLine("Drew the group-by row and the glyphs at 12 and 24 pixels to example.png");
 
-            // 5: the band saved and read back.
+            // The band saved and read back.
             band.CardView = true;
             band.CardSettings.LabelWidth = 90;
             band.RowSizing = RowSizing.Free;
